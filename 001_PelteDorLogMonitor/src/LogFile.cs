@@ -236,7 +236,8 @@ namespace PelteDor.LogMonitor
                 // or else clear it
                 else m_RegexEventHandler = null;
 
-                // Notify that LogFile data has changed due to Regex set changing
+                // Notify that LogFile data has changed due to Regex set changing; the whole log is shown again
+                m_BytesAdded = 0;
                 NotifyLogFileChanged();
             }
         }
@@ -301,7 +302,8 @@ namespace PelteDor.LogMonitor
                 // Execute Regex
                 ExecuteRegex();
 
-                // Notify that RegexBatchSet has changed
+                // Notify that RegexBatchSet has changed; the whole log is shown again
+                m_BytesAdded = 0;
                 NotifyLogFileChanged();
             }
             catch (LogFileRegexException ex)
