@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -67,6 +68,19 @@ namespace PelteDor.LogMonitor.Tests
             var change = Assert.Single(changes);
             Assert.Equal(ListChangedType.ItemChanged, change.ListChangedType);
             Assert.Equal(1, change.NewIndex);
+
+            // A replaced or removed row no longer reports; the replacement does.
+            var replaced = items[0];
+            items[0] = Item("x", "y");
+            replaced.RegexPattern = "f";
+            items[0].RegexPattern = "g";
+            var removed = items[1];
+            items.Remove(removed);
+            removed.RegexPattern = "h";
+
+            Assert.Equal(new[] { ListChangedType.ItemChanged, ListChangedType.ItemChanged, ListChangedType.ItemChanged, ListChangedType.ItemDeleted },
+                changes.ConvertAll(e => e.ListChangedType).ToArray());
+            Assert.Equal(new[] { 1, 0, 0, 1 }, changes.ConvertAll(e => e.NewIndex).ToArray());
         }
 
         [Fact]
@@ -101,19 +115,54 @@ namespace PelteDor.LogMonitor.Tests
             Assert.Same(b, sets.FindObject(name, "b"));
             Assert.Equal(-1, sets.Find(name, "none"));
             Assert.Null(sets.FindObject(name, "none"));
+
+            // Rows that are removed or inserted keep the index on the rows' positions.
+            sets.RemoveAt(2);
+            Assert.Equal(1, sets.Find("Name", "b"));
+            sets.RemoveAt(0);
+            Assert.Equal(0, sets.Find("Name", "b"));
+            sets.Insert(0, Set(null));
+            sets.Add(Set("c"));
+            Assert.Equal(1, sets.Find("Name", "b"));
+            Assert.Equal(2, sets.Find("Name", "c"));
         }
 
         [Fact]
         public void ApplySortOrdersByTheProperty()
         {
             var sets = new RegexBatchSets();
+            var name = TypeDescriptor.GetProperties(typeof(RegexBatchSet))["Name"];
+            sets.AddIndex(name);
             sets.Add(Set("b"));
             sets.Add(Set("c"));
             sets.Add(Set("a"));
+            var changes = new List<ListChangedType>();
+            sets.ListChanged += (sender, e) => changes.Add(e.ListChangedType);
 
-            sets.ApplySort(TypeDescriptor.GetProperties(typeof(RegexBatchSet))["Name"], ListSortDirection.Descending);
+            sets.ApplySort(name, ListSortDirection.Descending);
 
             Assert.Equal(new[] { "c", "b", "a" }, new[] { sets[0].Name, sets[1].Name, sets[2].Name });
+            Assert.Equal(ListChangedType.Reset, Assert.Single(changes));
+            Assert.Equal(0, sets.Find(name, "c"));
+        }
+
+        private class NoDefault
+        {
+            public NoDefault(int value) { }
+        }
+
+        [Fact]
+        public void FailedAddNewAndCloneAreReported()
+        {
+            var list = new Collection<NoDefault>();
+            var changes = new List<ListChangedType>();
+            list.ListChanged += (sender, e) => changes.Add(e.ListChangedType);
+
+            Assert.ThrowsAny<MissingMethodException>(() => list.AddNew());
+            list.Add(new NoDefault(1));
+
+            Assert.Equal(ListChangedType.ItemAdded, Assert.Single(changes));
+            Assert.Throws<Exception>(() => list.Clone());
         }
     }
 }

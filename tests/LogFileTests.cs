@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using PelteDor.RegexBatchProcessor;
 using Xunit;
 
@@ -85,6 +86,23 @@ namespace PelteDor.LogMonitor.Tests
             set.BatchItems[0].RegexPattern = "(";
 
             Assert.IsType<LogFileRegexException>(error.Exception);
+
+            // The watcher reloads on its own thread; the bad pattern fails that reload, and once
+            // the pattern is mended the log is followed again.
+            error = null;
+            File.AppendAllText(m_Path, "\ntwo");
+            Wait(() => error != null);
+            set.BatchItems[0].RegexPattern = "o";
+            File.AppendAllText(m_Path, "\nfour");
+            Wait(() => m_Data == "0ne\r\ntw0\r\nf0ur");
+
+            Assert.Equal("0ne\r\ntw0\r\nf0ur", m_Data);
+        }
+
+        private static void Wait(Func<bool> done)
+        {
+            var until = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < until) Thread.Sleep(20);
         }
 
         [Fact]

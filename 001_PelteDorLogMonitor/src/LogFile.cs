@@ -131,8 +131,13 @@ namespace PelteDor.LogMonitor
                         m_RawNewData = m_NewData;
                     }
                     // don't save new data. in the event that there is new data while the regex is updating
-                    // we don't want that "new" data, instead we want the whole log to be displayed
-                    else m_BytesAdded = 0;
+                    // we don't want that "new" data, instead we want the whole log to be displayed;
+                    // nor the tail of an earlier append
+                    else
+                    {
+                        m_BytesAdded = 0;
+                        m_RawNewData = null;
+                    }
 
                     // Truncate data
                     m_Data = TruncateData(m_Data, m_DataLimit);
@@ -151,8 +156,9 @@ namespace PelteDor.LogMonitor
             }
             catch
             {
-                // Clearing the file makes the next OpenLog treat the path as an initial open.
-                m_File = null;
+                // A failed first open clears the file, so the next OpenLog is again an initial open;
+                // a failed reload keeps it, so the next change event reloads it again.
+                if (initialOpen) m_File = null;
                 throw;
             }
             finally

@@ -66,6 +66,13 @@ namespace PelteDor.Core{
 				it.GetEvent("PropertyChanged").AddEventHandler(item, new PropertyChangedEventHandler(item_PropertyChanged));
 		}
 
+		private void RemoveEvents(T item)
+		{
+			Type it = typeof(T).GetInterface("INotifyPropertyChanged");
+			if(it != null)
+				it.GetEvent("PropertyChanged").RemoveEventHandler(item, new PropertyChangedEventHandler(item_PropertyChanged));
+		}
+
 		private void item_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			FireListChanged(ListChangedType.ItemChanged, List.IndexOf((T)sender));
@@ -171,11 +178,12 @@ namespace PelteDor.Core{
 		#region Sorting Overloads
 		/// <summary>
 		/// Sorts the inner list directly, so no insert or remove hooks run and no ListChanged is
-		/// raised.
+		/// raised; the indexes are built again for the new positions.
 		/// </summary>
 		public void Sort(IComparer comparer)
 		{
 			base.InnerList.Sort(comparer);
+			RebuildIndexes();
 		}
 		#endregion
 
@@ -200,6 +208,7 @@ namespace PelteDor.Core{
 			}
 			catch(Exception ex)
 			{
+				ResumeListChangeEvent();
 				throw ex;
 			}
 		}
@@ -256,14 +265,7 @@ namespace PelteDor.Core{
 		public object Clone(bool shallowCopy)
 		{
 			Collection<T> newCol = new Collection<T>();
-			try
-			{
-				this.Copy(newCol, shallowCopy);
-			}
-			catch
-			{
-				return newCol;
-			}
+			this.Copy(newCol, shallowCopy);
 			return newCol;
 		}
 
@@ -296,7 +298,7 @@ namespace PelteDor.Core{
 					//copy each object in the list
 					newObj = (T)type.InvokeMember((shallowCopy)?"CloneShallow":"Clone", 
 												BindingFlags.InvokeMethod, null, obj, null);	
-					copyTo.AssignEvents(copyTo[copyTo.List.Add(newObj)]);
+					copyTo.List.Add(newObj);
 				}
 				catch(Exception ex)
 				{
@@ -304,7 +306,7 @@ namespace PelteDor.Core{
 				}
 			}
 
-			FireListChanged(ListChangedType.Reset, -1);
+			copyTo.FireListChanged(ListChangedType.Reset, -1);
 		}
 
 		public void Copy(Collection<T> copyTo)
@@ -323,6 +325,35 @@ namespace PelteDor.Core{
 		}
 
 		/// <summary>
+		/// Removed rows are unsubscribed, so they no longer raise ItemChanged here.
+		/// </summary>
+		protected override void OnRemove(int index, object value)
+		{
+			RemoveEvents((T)value);
+		}
+
+		protected override void OnClear()
+		{
+			foreach(T item in List)
+				RemoveEvents(item);
+		}
+
+		/// <summary>
+		/// A replaced row is unsubscribed and its replacement subscribed, indexed and reported.
+		/// </summary>
+		protected override void OnSet(int index, object oldValue, object newValue)
+		{
+			RemoveEvents((T)oldValue);
+			AssignEvents((T)newValue);
+		}
+
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			RebuildIndexes();
+			FireListChanged(ListChangedType.ItemChanged, index);
+		}
+
+		/// <summary>
 		/// Clearing also drops every index definition, not just the entries.
 		/// </summary>
 		protected override void OnClearComplete()
@@ -335,11 +366,17 @@ namespace PelteDor.Core{
 		{
 			// The first row with a given value is stored in Indexes as value to position; later
 			// rows with that value go to Duplicates keyed by position. Rows at 0 and 2 both
-			// holding "A" give Indexes["A"]=0 and Duplicates[2]="A", so Find returns 0.
+			// holding "A" give Indexes["A"]=0 and Duplicates[2]="A", so Find returns 0. A row
+			// inserted before the end moves the rows after it, so the indexes are built again.
 			object propValue;
-			foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
+			if(index < List.Count - 1)
+				RebuildIndexes();
+			else foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
 			{
 				propValue = prop.GetValue(value);
+				// A null value can't be a key; Find returns -1 for it anyway.
+				if(propValue == null)
+					continue;
 				if(((IndexedProperty)m_IndexedProperties[prop]).Indexes.ContainsKey(propValue))
 					((IndexedProperty)m_IndexedProperties[prop]).Duplicates.Add(index, propValue);
 				else
@@ -350,14 +387,21 @@ namespace PelteDor.Core{
 		}
 		protected override void OnRemoveComplete(int index, Object value)
 		{
+			// The rows after a removed one move up, and the first of its duplicates, if any,
+			// becomes the row that Find returns, so the indexes are built again.
 			IndexedProperty indexed;
 			object propValue;
-			foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
+			if(index < List.Count)
+				RebuildIndexes();
+			else foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
 			{
 				indexed = (IndexedProperty)m_IndexedProperties[prop];
 				propValue = prop.GetValue(value);
+				if(propValue == null)
+					continue;
 
-				if(indexed.Indexes.ContainsKey(propValue))
+				// Only the row that Indexes points at holds the value there; others are duplicates.
+				if(indexed.Indexes.ContainsKey(propValue) && (int)indexed.Indexes[propValue] == index)
 					indexed.Indexes.Remove(propValue);
 				else
 					indexed.Duplicates.Remove(index);
@@ -383,6 +427,30 @@ namespace PelteDor.Core{
 		public void RemoveIndex(PropertyDescriptor property)
 		{
 			m_IndexedProperties.Remove(property);
+		}
+
+		/// <summary>
+		/// Fills every index again from the rows in their current order.
+		/// </summary>
+		private void RebuildIndexes()
+		{
+			object propValue;
+			foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
+			{
+				IndexedProperty indexed = (IndexedProperty)m_IndexedProperties[prop];
+				indexed.Indexes.Clear();
+				indexed.Duplicates.Clear();
+				for(int i = 0; i < List.Count; i++)
+				{
+					propValue = prop.GetValue(List[i]);
+					if(propValue == null)
+						continue;
+					if(indexed.Indexes.ContainsKey(propValue))
+						indexed.Duplicates.Add(i, propValue);
+					else
+						indexed.Indexes.Add(propValue, i);
+				}
+			}
 		}
 
 		public PropertyDescriptor GetIndexByName(String indexName)
@@ -443,6 +511,7 @@ namespace PelteDor.Core{
 			m_SortDirection = direction;
 			
 			Sort(new Collection<T>.DefaultComparer(m_SortProperty, m_SortDirection));
+			FireListChanged(ListChangedType.Reset, -1);
 		}
 
 		public void RemoveSort()
