@@ -364,14 +364,22 @@ namespace PelteDor.Core{
 
 		protected override void OnInsertComplete(int index, Object value)
 		{
-			// The first row with a given value is stored in Indexes as value to position; later
-			// rows with that value go to Duplicates keyed by position. Rows at 0 and 2 both
-			// holding "A" give Indexes["A"]=0 and Duplicates[2]="A", so Find returns 0. A row
-			// inserted before the end moves the rows after it, so the indexes are built again.
-			object propValue;
+			// A row inserted before the end moves the rows after it, so the indexes are built again.
 			if(index < List.Count - 1)
 				RebuildIndexes();
-			else foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
+			else
+				IndexRow(index, value);
+
+			FireListChanged(ListChangedType.ItemAdded, index);
+		}
+
+		private void IndexRow(int index, Object value)
+		{
+			// The first row with a given value is stored in Indexes as value to position; later
+			// rows with that value go to Duplicates keyed by position. Rows at 0 and 2 both
+			// holding "A" give Indexes["A"]=0 and Duplicates[2]="A", so Find returns 0.
+			object propValue;
+			foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
 			{
 				propValue = prop.GetValue(value);
 				// A null value can't be a key; Find returns -1 for it anyway.
@@ -382,8 +390,6 @@ namespace PelteDor.Core{
 				else
 					((IndexedProperty)m_IndexedProperties[prop]).Indexes.Add(propValue, index);
 			}
-
-			FireListChanged(ListChangedType.ItemAdded, index);
 		}
 		protected override void OnRemoveComplete(int index, Object value)
 		{
@@ -434,23 +440,13 @@ namespace PelteDor.Core{
 		/// </summary>
 		private void RebuildIndexes()
 		{
-			object propValue;
-			foreach(PropertyDescriptor prop in m_IndexedProperties.Keys)
+			foreach(IndexedProperty indexed in m_IndexedProperties.Values)
 			{
-				IndexedProperty indexed = (IndexedProperty)m_IndexedProperties[prop];
 				indexed.Indexes.Clear();
 				indexed.Duplicates.Clear();
-				for(int i = 0; i < List.Count; i++)
-				{
-					propValue = prop.GetValue(List[i]);
-					if(propValue == null)
-						continue;
-					if(indexed.Indexes.ContainsKey(propValue))
-						indexed.Duplicates.Add(i, propValue);
-					else
-						indexed.Indexes.Add(propValue, i);
-				}
 			}
+			for(int i = 0; i < List.Count; i++)
+				IndexRow(i, List[i]);
 		}
 
 		public PropertyDescriptor GetIndexByName(String indexName)
