@@ -506,7 +506,7 @@ namespace PelteDor.Core{
 			m_SortProperty = property;
 			m_SortDirection = direction;
 			
-			Sort(new Collection<T>.DefaultComparer(m_SortProperty, m_SortDirection));
+			Sort(new DefaultComparer(m_SortProperty, m_SortDirection));
 			FireListChanged(ListChangedType.Reset, -1);
 		}
 

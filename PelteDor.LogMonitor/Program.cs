@@ -1,6 +1,8 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using PelteDor.Core;
+using PelteDor.RegexBatchProcessor;
 
 namespace PelteDor.LogMonitor
 {
@@ -10,18 +12,18 @@ namespace PelteDor.LogMonitor
         /// This default instance stays in use when no sets file exists, so the save on exit always
         /// has something to write.
         /// </summary>
-        private static PelteDor.RegexBatchProcessor.RegexBatchSets m_Sets = new PelteDor.RegexBatchProcessor.RegexBatchSets();
+        private static RegexBatchSets m_Sets = new RegexBatchSets();
         private static string m_RegexSetsFileName = "RegexSets.xml";
         /// <summary>
         /// The arguments are parsed before the form is created, so MainForm can read them when it
         /// is built.
         /// </summary>
-        private static PelteDor.LogMonitor.ProgramArguments m_Arguments = new ProgramArguments();
+        private static ProgramArguments m_Arguments = new ProgramArguments();
 
         /// <summary>
         /// Gets reference to <see cref="PelteDor.RegexBatchProcessor.RegexBatchSets"/> instance.
         /// </summary>
-        public static PelteDor.RegexBatchProcessor.RegexBatchSets RegexSets
+        public static RegexBatchSets RegexSets
         {
             get { return m_Sets; }
         }
@@ -45,14 +47,14 @@ namespace PelteDor.LogMonitor
 
             // Load in any preserved regex sets...
             if (System.IO.File.Exists(m_RegexSetsFileName))
-                m_Sets = PelteDor.Core.XMLSerializer<PelteDor.RegexBatchProcessor.RegexBatchSets>.Load(m_RegexSetsFileName);
+                m_Sets = XMLSerializer<RegexBatchSets>.Load(m_RegexSetsFileName);
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());
 
             // Preserve regex sets on exit...
-            PelteDor.Core.XMLSerializer<PelteDor.RegexBatchProcessor.RegexBatchSets>.Save(m_Sets, m_RegexSetsFileName);
+            XMLSerializer<RegexBatchSets>.Save(m_Sets, m_RegexSetsFileName);
         }
 
         /// <summary>

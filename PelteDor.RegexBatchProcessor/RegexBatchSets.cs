@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using PelteDor.Core;
 using System.Xml.Serialization;
 
@@ -26,7 +27,7 @@ namespace PelteDor.RegexBatchProcessor {
 				if(item.Enabled) {
 					// The regex is rebuilt and compiled on every call for each enabled rule, so
 					// repeated calls pay compilation cost each time.
-					var regex = new System.Text.RegularExpressions.Regex(item.RegexPattern, System.Text.RegularExpressions.RegexOptions.Compiled);
+					var regex = new Regex(item.RegexPattern, RegexOptions.Compiled);
 					// Each rule sees the output of the previous one, so reordering BatchItems can
 					// change the result.
 					processedString = regex.Replace(processedString, item.RegexReplacePattern);
